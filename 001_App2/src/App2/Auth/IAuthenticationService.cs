@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace App2
+{
+    public interface IAuthenticationService
+    {
+        Task<AuthenticationResult> Authentication();
+    }
+}

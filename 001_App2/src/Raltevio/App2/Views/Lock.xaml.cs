@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace App2
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Lock : ContentPage
+    {
+        public Lock()
+        {
+            InitializeComponent();
+        }
+    }
+}
