@@ -32,8 +32,8 @@ namespace App2
                 Tip.Text = $"输入联系方式";
                 return;
             }
-            DependencyService.Get<InterfaceNew>().AddAddress(typeName: "", timeTired: Lianxi.Text, classify: "", text: "", startSite: "", endSite: Wenti.Text, type: "反馈问题",
-new101: "新添加", name: "", companyName: "", visit: "", phoneNumber: "");
+            DependencyService.Get<InterfaceNew>().AddAddress(consignee: "", cellphone: Lianxi.Text, address: "", weixin: "", name: "", jieshao: Wenti.Text, type: "反馈问题",
+state: "新添加", contents: "", xuqiutype: "", yy_date: "", yy_shijian: "");
             this.Tip.Text = "";
             await DisplayAlert("提示", "反馈成功！", "返回");
         }

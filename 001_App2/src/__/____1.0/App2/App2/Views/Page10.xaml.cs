@@ -1,4 +1,3 @@
-using App2.Adverts;
 using App2.Jiekou;
 using System;
 using System.Collections.Generic;
