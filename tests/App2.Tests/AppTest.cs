@@ -43,8 +43,12 @@ namespace App2.Tests
 
         protected static T Find<T>(Element page, string name) => page.FindByName<T>(name);
 
+        /// <summary>
+        /// 点按钮；按钮的倒计时在后台继续，测试不等它
+        /// </summary>
         protected static void Tap(Element page, string name)
         {
+            SynchronizationContext.SetSynchronizationContext(null);
             var view = page.FindByName<View>(name);
             if (view is Button button)
                 button.SendClicked();
