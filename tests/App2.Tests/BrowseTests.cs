@@ -38,7 +38,10 @@ namespace App2.Tests
         public void PullToRefreshReversesTheList()
         {
             var before = Names(List);
+            var loading = 0;
+            List.PropertyChanging += (s, e) => loading += Top is IndicatorLoadPage ? 1 : 0;
             List.BeginRefresh();
+            Assert.Equal(2, loading);
             Assert.Equal(before.Reverse(), Names(List));
             Assert.False(List.IsRefreshing);
             Assert.Empty(app.MainPage.Navigation.ModalStack);
