@@ -51,6 +51,8 @@ namespace App2.Tests
             Assert.False(button.IsEnabled);
             Assert.Equal("重新获取（59s）", button.Text);
             Assert.True(WaitFor(() => button.Text == "重新获取（58s）", 3));
+            Assert.True(WaitFor(() => button.IsEnabled, 65));
+            Assert.Equal("获取验证码", button.Text);
         }
 
         [Fact]
