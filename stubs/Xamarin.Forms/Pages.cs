@@ -199,18 +199,12 @@ namespace Xamarin.Forms
     [ContentProperty(nameof(Children))]
     public class TabbedPage : Page
     {
-        Page currentPage;
-
         public IList<Page> Children { get; } = new List<Page>();
         public Color BarBackgroundColor { get => Get<Color>(); set => Set(value); }
         public Color BarTextColor { get => Get<Color>(); set => Set(value); }
         public Color SelectedTabColor { get => Get<Color>(); set => Set(value); }
 
-        public Page CurrentPage
-        {
-            get => currentPage ?? Children.FirstOrDefault();
-            set { currentPage = value; value.Show(); }
-        }
+        public Page CurrentPage => Children.FirstOrDefault();
 
         internal override Page Shown => CurrentPage?.Shown;
         internal override void Show() => CurrentPage?.Show();
