@@ -82,6 +82,13 @@ namespace App2.Tests
             Assert.All(new[] { "A0", "A1", "A2", "A3" }, a => Assert.Equal("", Find<Entry>(login, a).Text));
             Assert.False(again.IsEnabled);
             Assert.Equal("重新获取（299s）", again.Text);
+            var sms = Regex.Matches(Printed, @"13912340000.*(\d{4})");
+            Assert.Equal(2, sms.Count);
+            var code = sms[1].Groups[1].Value;
+            for (var i = 0; i < 4; i++)
+                Type(login, "A" + i, code[i].ToString());
+            Assert.Null(Top);
+            Assert.Equal("13912340000", Find<Label>(Tab(3), "Uname").Text);
         }
 
         [Fact]

@@ -179,7 +179,7 @@ namespace App2.Login
             }
         }
 
-        private async void Agin_Clicked(object sender, EventArgs e)
+        private void Agin_Clicked(object sender, EventArgs e)
         {
             A0.IsReadOnly = false;
             A1.IsReadOnly = false;
@@ -189,21 +189,7 @@ namespace App2.Login
             A1.Text = "";
             A2.Text = "";
             A3.Text = "";
-            int cd = 300;
-
-            Button btn = sender as Button;
-
-            string txt = btn.Text.ToString();
-
-            btn.IsEnabled = false;
-
-            for (int k = cd - 1; k >= 0; --k)
-            {
-                btn.Text = "重新获取（" + Convert.ToString(k) + "s）";
-                await Task.Delay(TimeSpan.FromSeconds(1));//表示等待一秒 
-            }
-            btn.IsEnabled = true;
-            btn.Text = txt;
+            SendSMS_Clicked(sender, e);
         }
     }
 }
