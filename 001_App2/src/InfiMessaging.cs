@@ -72,14 +72,15 @@ namespace App2
             request.ProtocolVersion = HttpVersion.Version10;
             string jsonPars = JsonConvert.SerializeObject(pars);
             byte[] data = Encoding.UTF8.GetBytes(jsonPars);
-            Stream reqStream = request.GetRequestStream();
-            reqStream.Write(data, 0, data.Length);
-            reqStream.Flush();
+            Stream reqStream = null;
             HttpWebResponse myResponse = null;
             StreamReader streamReader = null;
             string result = "";
             try
             {
+                reqStream = request.GetRequestStream();
+                reqStream.Write(data, 0, data.Length);
+                reqStream.Flush();
                 myResponse = (HttpWebResponse)request.GetResponse();
                 using (streamReader = new StreamReader(myResponse.GetResponseStream(), Encoding.UTF8))
                 {
@@ -88,9 +89,9 @@ namespace App2
                 }
                 return result;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return ex.Message;
+                return null;
             }
             finally
             {
@@ -102,7 +103,10 @@ namespace App2
                 {
                     streamReader.Close();
                 }
-                reqStream.Close();
+                if (reqStream != null)
+                {
+                    reqStream.Close();
+                }
                 if (request != null)
                 {
                     request.Abort();

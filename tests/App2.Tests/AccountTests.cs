@@ -66,18 +66,23 @@ namespace App2.Tests
         }
 
         [Fact]
-        public void ResendAfterTheCountdownEmptiesTheBoxesAndCountsDownAgain()
+        public void FiveWrongCodesVoidTheCodeAndResendAfterTheCountdownSendsANewOne()
         {
             Tap(Tab(3), "Buttondl");
             var login = Top;
             Type(login, "Telephone", "13912340000");
             Find<CheckBox>(login, "Checkbox").IsChecked = true;
             Tap(login, "SendSMS");
+            var first = Regex.Match(Printed, @"13912340000.*(\d{4})").Groups[1].Value;
+            for (var i = 0; i < 3; i++)
+                Type(login, "A" + i, first[i].ToString());
+            foreach (var digit in "0123456789".Where(d => d != first[3]).Take(5).Append(first[3]))
+                Type(login, "A3", digit.ToString());
+            Assert.Same(login, Top);
             var again = Find<Button>(login, "Agin");
             Assert.False(again.IsEnabled);
             Assert.True(WaitFor(() => again.IsEnabled, 310));
             Assert.Equal("重新发送", again.Text);
-            Type(login, "A0", "1");
             Tap(login, "Agin");
             Assert.All(new[] { "A0", "A1", "A2", "A3" }, a => Assert.Equal("", Find<Entry>(login, a).Text));
             Assert.False(again.IsEnabled);

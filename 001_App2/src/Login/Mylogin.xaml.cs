@@ -17,6 +17,8 @@ namespace App2.Login
 
         string ls_random;
 
+        int ls_errors;
+
         public Mylogin()
         {
             InitializeComponent();
@@ -50,6 +52,7 @@ namespace App2.Login
             }
 
             ls_random = Convert.ToString(1000 + (int)(BitConverter.ToUInt32(bytes, 0) % 8999));
+            ls_errors = 0;
 
             AliSendSms.Main(new String[] { telephonenumber, ls_random });
 
@@ -163,8 +166,16 @@ namespace App2.Login
 
         private async void A3_TextChanged(object sender, TextChangedEventArgs e)
         {
+            if (string.IsNullOrEmpty(e.NewTextValue))
+            {
+                return;//清空时不校验
+            }
             if ((A0.Text + A1.Text + A2.Text + A3.Text) != ls_random)
             {
+                if (++ls_errors >= 5)
+                {
+                    ls_random = null;//输错5次验证码作废，需重新获取
+                }
                 await DisplayAlert("提示", "验证不正确，请重新输入", "返回");
             }
             else

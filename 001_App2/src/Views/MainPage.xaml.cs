@@ -27,7 +27,10 @@ namespace App2
         {
             var result = DependencyService.Get<InterfaceNew>().GetNews("HR", "有效");
             var tb = result.Tables[0];
-            EditorTitle.Text = tb.Rows[0]["title"].ToString();
+            if (tb.Rows.Count > 0)
+            {
+                EditorTitle.Text = tb.Rows[0]["title"].ToString();
+            }
 
         }
 

@@ -49,8 +49,14 @@ namespace App2
                 return;
             }
             Tip.Text = "";
-            DependencyService.Get<InterfaceNew>().AddUser(Mobile.Text, RealName.Text, Password.Text, Email.Text);
-            DisplayAlert("提示", "账号注册成功", "返回");
+            if (DependencyService.Get<InterfaceNew>().AddUser(Mobile.Text, RealName.Text, Password.Text, Email.Text) > 0)
+            {
+                DisplayAlert("提示", "账号注册成功", "返回");
+            }
+            else
+            {
+                DisplayAlert("提示", "账号注册失败", "返回");
+            }
         }
 
         private async void Arrow_Clicked(object sender, EventArgs e)

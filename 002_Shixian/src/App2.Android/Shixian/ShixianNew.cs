@@ -20,8 +20,7 @@ namespace App2.Droid.Shixian
 
         public int AddUser(string mobile, string realname, string password, string email)
         {
-            xamlService.AddStaff_APP(mobile, realname, password, email);
-            return 1;
+            return xamlService.AddStaff_APP(mobile, realname, password, email);
         }
 
         public int Addwebservicetext(string consignee, string cellphone)
