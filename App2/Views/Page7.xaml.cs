@@ -1,14 +1,18 @@
-namespace App2 {
-	
-	
-	[Xamarin.Forms.Xaml.XamlCompilationAttribute(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-	public partial class Page7 : global::Xamarin.Forms.ContentPage {
-		
-		public Page7() {
-			this.InitializeComponent();
-		}
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
-        private void Button_summit_Clicked(object sender, System.EventArgs e)
+namespace App2
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Page7 : ContentPage
+    {
+        public Page7()
+        {
+            InitializeComponent();
+        }
+
+        private void Button_summit_Clicked(object sender, EventArgs e)
         {
         }
     }
