@@ -12,9 +12,9 @@ namespace App2
 {
     internal class SendSms
     {
-        private static Hashtable buildRequestBody(string msisdn, string smsTemplateId, Dictionary<string, string> paramValues, string accout, string passward, string signature)
+        private static Hashtable buildRequestBody(string msisdn, string smsTemplateId, Dictionary<string, string> paramValues, string account, string password, string signature)
         {
-            if (msisdn == null || smsTemplateId == null || accout == null || passward == null)
+            if (msisdn == null || smsTemplateId == null || account == null || password == null)
             {
                 Console.WriteLine("buildRequestBody(): mobiles, templateId or templateParas or account or password is null.");
                 return null;
@@ -22,18 +22,14 @@ namespace App2
             Hashtable requestBody = new Hashtable();
             List<Hashtable> requestLists = new List<Hashtable>();
             Hashtable requestItem = new Hashtable();
-            List<string> mobiles = (from x in msisdn.Split(new string[]
-            {
-                ","
-            }, StringSplitOptions.RemoveEmptyEntries)
-                                    select x).ToList<string>();
+            List<string> mobiles = msisdn.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries).ToList();
             requestItem.Add("mobiles", mobiles);
             requestItem.Add("templateId", smsTemplateId);
             requestItem.Add("templateParas", paramValues);
             requestItem.Add("signature", signature);
             requestLists.Add(requestItem);
-            requestBody.Add("account", accout);
-            requestBody.Add("password", passward);
+            requestBody.Add("account", account);
+            requestBody.Add("password", password);
             requestBody.Add("statusCallback", "https://ip:port/sms/notifySmsMessage");
             requestBody.Add("requestLists", requestLists);
             return requestBody;
@@ -50,7 +46,7 @@ namespace App2
                 Console.WriteLine("body is null.");
                 return;
             }
-            SendSms.Post("https://ip:port/common/sms/sendTemplateMessage", body);
+            Post("https://ip:port/common/sms/sendTemplateMessage", body);
             Console.ReadLine();
         }
 
@@ -59,7 +55,7 @@ namespace App2
             HttpWebRequest request = null;
             if (url.Contains("https://"))
             {
-                ServicePointManager.SecurityProtocol = (SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12);
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 request = (HttpWebRequest)WebRequest.CreateDefault(new Uri(url));
             }
             else
@@ -140,7 +136,7 @@ namespace App2
 
             public string extCode { get; set; }
 
-            public List<SendSms.NamedPatameter> extendInfos { get; set; }
+            public List<NamedPatameter> extendInfos { get; set; }
         }
     }
 }

@@ -63,8 +63,7 @@ namespace App2
         async void MyListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
             string sid = (e.Item as Products).Id.ToString();//获取项信息
-            int num = 1;
-            await this.Navigation.PushModalAsync(new WebViewPage(num, sid));
+            await this.Navigation.PushModalAsync(new WebViewPage(1, sid));
         }
 
         async void Arrow_Clicked(object sender, EventArgs e)

@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using App2.Model;
 using Xamarin.Essentials;
-using App2.Login;
 
 namespace App2.Login
 {
@@ -58,7 +57,7 @@ namespace App2.Login
 
             int cd = 300;
 
-            string txt = Agin.Text.ToString();
+            string txt = Agin.Text;
 
             Agin.IsEnabled = false;
 

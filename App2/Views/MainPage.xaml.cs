@@ -45,7 +45,7 @@ namespace App2
 
         void Delete_Clicked(object sender, EventArgs e)
         {
-            var mi = ((MenuItem)sender);
+            var mi = (MenuItem)sender;
             Student student = mi.CommandParameter as Student;
             listData.Remove(student);
         }

@@ -112,13 +112,13 @@ namespace App2
 
         void Image1_Clicked(object sender, EventArgs e)
         {
-            var _SearchText = Entry1.Text;
-            if (_SearchText == null)
+            var searchText = Entry1.Text;
+            if (searchText == null)
             {
                 SearchProducts("");
             } else
             {
-                SearchProducts(_SearchText);
+                SearchProducts(searchText);
             }
         }
 

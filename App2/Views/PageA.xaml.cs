@@ -16,11 +16,11 @@ namespace App2
         private async void getCheckWord_Pressed(object sender, EventArgs e)
         {
             //获取验证码60秒间隔
-            int remainingroudSecond = 60;
+            int remainingSeconds = 60;
             Button val = sender as Button;
-            string text = val.Text.ToString();
+            string text = val.Text;
             val.IsEnabled = false;
-            for (int i = remainingroudSecond - 1; i >= 0; i--)
+            for (int i = remainingSeconds - 1; i >= 0; i--)
             {
                 val.Text = "重新获取（" + i + "s）";
                 await Task.Delay(TimeSpan.FromSeconds(1.0));
